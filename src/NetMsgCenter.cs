@@ -126,7 +126,7 @@ public class NetMsgCenter : MonoSingleton<NetMsgCenter>
     /// <param name="opcode">操作码</param>
     /// <param name="subcode">子操作码</param>
     /// <param name="value">value</param>
-    public void SendMsg(int opcode, int subcode, object value)
+    public void SendMsg(int opcode, int subcode, object value = null)
     {
         // Throws if called before Init or after Dispose, because the peer is null then.
         clientPeer.SendMsg(opcode, subcode, value);

@@ -201,14 +201,14 @@ public class UIManager : Singleton<UIManager>
         //如果不为空则进行操作
         if (window != null)
         {
-            // Removed from the dictionary even when only hidden. A later OpenWindow with the same
-            // name therefore creates a second copy instead of reusing the hidden one.
-            if (this.mWindowDic.ContainsKey(window.MyWindowName))
-            {
-                this.mWindowDic.Remove(window.MyWindowName);
-            }
+            // Removed from the dictionary only when destroyed. A hidden window stays, so a later
+            // OpenWindow with the same name shows it again instead of creating a second copy.
             if (isDestory)
             {
+                if (this.mWindowDic.ContainsKey(window.MyWindowName))
+                {
+                    this.mWindowDic.Remove(window.MyWindowName);
+                }
                 //直接删除资源包中的物体
                 window.OnClose();
                 string path = GetPathByWindowName(window.objName);

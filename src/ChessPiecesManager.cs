@@ -1,0 +1,4 @@
+public class ChessPiecesManager : Singleton<ChessPiecesManager>
+{
+    public bool GetJinShowBool() { throw new System.NotImplementedException("D"); }
+}

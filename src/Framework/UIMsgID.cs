@@ -1,0 +1,7 @@
+/// <summary>
+/// 发送给窗口的消息类型
+/// </summary>
+public enum UIMsgID
+{
+    None,
+}
