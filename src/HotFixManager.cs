@@ -121,6 +121,8 @@ public class HotFixManager : Singleton<HotFixManager>
             File.WriteAllBytes(Application.persistentDataPath + "/" + file.Name, www.bytes);
             loadedSize += file.Size / 1024f;
         }
+        //等一帧让进度显示到1
+        yield return null;
         BinarySerializeTool.ClassSerializeforXml(Application.persistentDataPath + "/" + LocalInfoName, serverInfo);
         downLoadList.Clear();
         StartDownLoad = false;
