@@ -79,11 +79,16 @@ public static class Program
         }
     }
 
-    /// <summary>The open panels: live, active components whose class name ends in Panel.</summary>
+    /// <summary>
+    /// The open panels: live, active components whose class name ends in Panel. Those of the open
+    /// windows hang under the window root; while no window is open, the scene's own (hot update).
+    /// </summary>
     private static MonoBehaviour[] OpenPanels()
     {
-        return UnityEngine.Object.FindObjectsOfType<MonoBehaviour>()
+        MonoBehaviour[] panels = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>()
             .Where(c => c.GetType().Name.EndsWith("Panel") && c.gameObject.activeInHierarchy).ToArray();
+        MonoBehaviour[] windows = panels.Where(c => c.transform.parent != null).ToArray();
+        return windows.Length > 0 ? windows : panels;
     }
 
     private static T Field<T>(string panelDotField) where T : class
