@@ -88,8 +88,9 @@ public class CheckerboardManager : Singleton<CheckerboardManager>
         {
             return new Vector3(-1, -1, 0);
         }
-        // If no grid point lies strictly within one spacing, (0, 0, 0) is returned unchanged.
-        Vector3 pos = new Vector3();
+        // If no grid point lies strictly within one spacing, the non-grid point (-1, -1, 0) is
+        // returned, as for a touch out of bounds.
+        Vector3 pos = new Vector3(-1, -1, 0);
         
 
         List<Vector3> tmpPosList = new List<Vector3>();
@@ -445,9 +446,9 @@ public class CheckerboardManager : Singleton<CheckerboardManager>
             }
         }
 
-        // Exactly five others across both sides. Example: two above and three below make six with
-        // the new stone.
-        if (sameCount == 5)
+        // Five or more others across both sides. Example: two above and three below make six with
+        // the new stone, three and three make seven.
+        if (sameCount >= 5)
         {
             return true;
         }
@@ -528,7 +529,7 @@ public class CheckerboardManager : Singleton<CheckerboardManager>
             }
         }
 
-        if (sameCount == 5)
+        if (sameCount >= 5)
         {
             return true;
         }
@@ -600,7 +601,7 @@ public class CheckerboardManager : Singleton<CheckerboardManager>
             }
         }
 
-        if (sameCount == 5)
+        if (sameCount >= 5)
         {
             return true;
         }
@@ -680,7 +681,7 @@ public class CheckerboardManager : Singleton<CheckerboardManager>
             }
         }
 
-        if (sameCount == 5)
+        if (sameCount >= 5)
         {
             return true;
         }
@@ -784,9 +785,9 @@ public class CheckerboardManager : Singleton<CheckerboardManager>
             }
         }
 
-        // Four others split across both sides, e.g. one above and three below, make five. posList
-        // then holds all five points.
-        if (sameCount == 4)
+        // Four or more others split across both sides, e.g. one above and three below, make five
+        // (more is an overline, which the overline test decides first). posList then holds them.
+        if (sameCount >= 4)
         {
             return true;
         }
@@ -865,7 +866,7 @@ public class CheckerboardManager : Singleton<CheckerboardManager>
             }
         }
 
-        if (sameCount == 4)
+        if (sameCount >= 4)
         {
             return true;
         }
@@ -936,7 +937,7 @@ public class CheckerboardManager : Singleton<CheckerboardManager>
             }
         }
 
-        if (sameCount == 4)
+        if (sameCount >= 4)
         {
             return true;
         }
@@ -1015,7 +1016,7 @@ public class CheckerboardManager : Singleton<CheckerboardManager>
             }
         }
 
-        if (sameCount == 4)
+        if (sameCount >= 4)
         {
             return true;
         }

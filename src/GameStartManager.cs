@@ -87,6 +87,11 @@ public class GameStartManager : MonoSingleton<GameStartManager>
         {
             Singleton<UIManagerTools>.Instance.OpenWZQHomePanel();
         }
+        else if (scene.name == MyWZQScene.WZQMainScene)
+        {
+            MonoSingleton<WQZControl>.Instance.Init();
+            Singleton<UIManagerTools>.Instance.OpenWZQFightPanel();
+        }
     }
 
     /// <summary>

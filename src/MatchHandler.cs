@@ -37,6 +37,10 @@ public class MatchHandler : BaseHandler
             case RankMatchProtocol.KFMATCHINGID:
                 ServerSendKaiFangMatchRightUser_msg();
                 break;
+            //房间号错误
+            case RankMatchProtocol.ROOMKEYERRORID:
+                GameStartManager.DebugLog((string)value);
+                break;
         }
     }
     /// <summary>

@@ -31,7 +31,10 @@ public class UIManagerTools : Singleton<UIManagerTools>
     public void OpenWZQHomePanel() { Open("WZQHomePanel", "WZQHomeWindow"); }
     public void CloseWZQHomePanel() { Close("WZQHomeWindow"); }
 
-    public void OpenWZQFightPanel() { Open("WZQFightPanel", "WZQFightWindow"); }
+    /// <summary>
+    /// 进入对战 关闭大厅留下的其他窗口
+    /// </summary>
+    public void OpenWZQFightPanel() { Singleton<UIManager>.Instance.SwitchOnlyWindow("WZQFightPanel", false, "WZQFightWindow", true); }
     public void CloseWZQFightPanel() { Close("WZQFightWindow"); }
 
     public void OpenUserCenterPanel() { Open("UserCenterPanel", "UserCenterWindow"); }

@@ -221,6 +221,7 @@ namespace UnityEngine
         internal readonly List<Transform> children = new List<Transform>();
         private Transform mParent;
 
+        public Vector3 position;
         public Transform parent { get { return mParent; } set { SetParent(value); } }
         public int childCount { get { return children.Count; } }
 
