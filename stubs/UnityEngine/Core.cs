@@ -121,10 +121,10 @@ namespace UnityEngine
 
         public GameObject(string name) : this(name, true) { }
 
-        internal GameObject(string name, bool live)
+        internal GameObject(string name, bool live, Type transformType = null)
         {
             this.name = name;
-            Transform t = new Transform();
+            Transform t = (Transform)Activator.CreateInstance(transformType ?? typeof(Transform));
             t.gameObject = this;
             components.Add(t);
             if (live)
@@ -188,9 +188,10 @@ namespace UnityEngine
                 }
                 else if (typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract)
                 {
-                    GameObject child = new GameObject(f.Name);
+                    bool isTransform = typeof(Transform).IsAssignableFrom(f.FieldType);
+                    GameObject child = new GameObject(f.Name, true, isTransform ? f.FieldType : null);
                     child.transform.SetParent(transform);
-                    f.SetValue(c, f.FieldType == typeof(Transform) ? child.transform : child.AddComponent(f.FieldType));
+                    f.SetValue(c, isTransform ? child.transform : child.AddComponent(f.FieldType));
                 }
             }
         }
