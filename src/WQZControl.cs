@@ -27,6 +27,16 @@ public class WQZControl : MonoSingleton<WQZControl>
     private ChessPiecesType lastChessType;
     private List<GameObject> dianObjs = new List<GameObject>();
 
+    void Awake()
+    {
+        FightHandler.sendChessPosHandler += OnEnemyChess;
+    }
+
+    void OnDestroy()
+    {
+        FightHandler.sendChessPosHandler -= OnEnemyChess;
+    }
+
     /// <summary>
     /// 进入对战场景 初始化棋盘
     /// </summary>
@@ -35,8 +45,6 @@ public class WQZControl : MonoSingleton<WQZControl>
         Singleton<CheckerboardManager>.Instance.Init();
         Singleton<ChessPiecesManager>.Instance.Init();
         Singleton<WinManager>.Instance.Init();
-        FightHandler.sendChessPosHandler -= OnEnemyChess;
-        FightHandler.sendChessPosHandler += OnEnemyChess;
         isFight = false;
         isGameOver = true;
         biaoObj.SetActive(false);

@@ -24,9 +24,6 @@ public class MatchTests : GameTestBase, IDisposable
 
     public MatchTests()
     {
-        // WQZControl subscribes per instance and never unsubscribes; the destroyed instance of an
-        // earlier test would still take the opponent's moves.
-        FightHandler.sendChessPosHandler = null;
         Console.SetOut(log);
     }
 
