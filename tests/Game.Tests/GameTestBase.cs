@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Text;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -71,6 +73,53 @@ public abstract class GameTestBase : IDisposable
     protected static T Find<T>() where T : UnityEngine.Object
     {
         return UnityEngine.Object.FindObjectOfType<T>();
+    }
+
+    /// <summary>Starts the game and clicks the title's start button.</summary>
+    protected static void BootToTitle()
+    {
+        AddGameStart();
+        Assert.True(TickUntil(() => Find<HomePanel>() != null), "title not shown");
+        Find<HomePanel>().btnStart.onClick.Invoke();
+    }
+
+    /// <summary>Logs in through the login window; true once the lobby shows the version answer.</summary>
+    protected static bool Login(string name, double seconds = 10)
+    {
+        Find<WZQLoginPanel>().inputAccount.text = name;
+        Find<WZQLoginPanel>().btnLogin.onClick.Invoke();
+        return TickUntil(() => Find<WZQHomePanel>()?.qQunTx.text.Length > 0, seconds);
+    }
+
+    /// <summary>Console lines (the server's "recv op/sub value from name" log, the game's tips),
+    /// kept from its creation until it is disposed.</summary>
+    protected sealed class ConsoleTap : TextWriter
+    {
+        private readonly TextWriter original = Console.Out;
+        private readonly StringBuilder text = new StringBuilder();
+
+        public ConsoleTap() { Console.SetOut(this); }
+        public override Encoding Encoding { get { return Encoding.UTF8; } }
+        public override void Write(char c) { lock (text) text.Append(c); }
+        public override void Write(string s) { lock (text) text.Append(s); }
+        public override void WriteLine(string s) { lock (text) text.Append(s).Append('\n'); }
+
+        private string[] Lines() { lock (text) return text.ToString().Split('\n'); }
+
+        public int Count(string start) { return Lines().Count(l => l.StartsWith(start)); }
+
+        /// <summary>The values of the messages op/sub that reached the server.</summary>
+        public string[] Values(int op, int sub)
+        {
+            string head = "recv " + op + "/" + sub + " ";
+            return Lines().Where(l => l.StartsWith(head)).Select(l => l.Substring(head.Length, l.LastIndexOf(" from ") - head.Length)).ToArray();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            Console.SetOut(original);
+            base.Dispose(disposing);
+        }
     }
 
     /// <summary>The checkout's root, found by walking up from the test output.</summary>

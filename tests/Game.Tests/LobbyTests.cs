@@ -8,44 +8,6 @@ using Xunit;
 
 public class LobbyTests : GameTestBase
 {
-    /// <summary>What reached the server: its "recv op/sub value from name" lines, read off the console.</summary>
-    private sealed class ServerLog : IDisposable
-    {
-        private readonly TextWriter old = Console.Out;
-        private readonly StringWriter text = new StringWriter();
-        private readonly TextWriter sync;
-
-        public ServerLog()
-        {
-            Console.SetOut(text);
-            sync = Console.Out;
-        }
-
-        public string[] Values(int op, int sub)
-        {
-            string head = "recv " + op + "/" + sub + " ";
-            string all;
-            lock (sync) all = text.ToString();
-            return all.Split('\n').Where(l => l.StartsWith(head)).Select(l => l.Substring(head.Length, l.LastIndexOf(" from ") - head.Length)).ToArray();
-        }
-
-        public void Dispose() { Console.SetOut(old); }
-    }
-
-    private static void BootToTitle()
-    {
-        AddGameStart();
-        Assert.True(TickUntil(() => Find<HomePanel>() != null), "title not shown");
-        Find<HomePanel>().btnStart.onClick.Invoke();
-    }
-
-    private static bool Login(string name, double seconds = 10)
-    {
-        Find<WZQLoginPanel>().inputAccount.text = name;
-        Find<WZQLoginPanel>().btnLogin.onClick.Invoke();
-        return TickUntil(() => Find<WZQHomePanel>()?.qQunTx.text.Length > 0, seconds);
-    }
-
     private GameServer server;
 
     /// <summary>Logs "alice" in (help already seen) and returns the lobby panel.</summary>
@@ -67,7 +29,7 @@ public class LobbyTests : GameTestBase
     [Fact]
     public void Rename_RichPlayer_EmptyAndSevenCharsNotSent_SixCharsRenamesAndRedraws()
     {
-        using ServerLog log = new ServerLog();
+        using ConsoleTap log = new ConsoleTap();
         WZQHomePanel home = ToLobby(new ServerOptions { StartGold = 200000 });
         UserCenterPanel user = Open<UserCenterPanel>(home.btnUser);
         Assert.Equal("昵称:alice", user.nameTx.text);
@@ -95,7 +57,7 @@ public class LobbyTests : GameTestBase
     [Fact]
     public void PoorPlayer_RankOpensShopWithoutMatching_AndRenameIsNotSent()
     {
-        using ServerLog log = new ServerLog();
+        using ConsoleTap log = new ConsoleTap();
         WZQHomePanel home = ToLobby();
 
         UserCenterPanel user = Open<UserCenterPanel>(home.btnUser);
@@ -118,7 +80,7 @@ public class LobbyTests : GameTestBase
     [Fact]
     public void Ranking_FirstFetchStoresStampAndList_UnchangedShowsCache_NewPlayerRefetches()
     {
-        using ServerLog log = new ServerLog();
+        using ConsoleTap log = new ConsoleTap();
         WZQHomePanel home = ToLobby();
         int port = AllGameMsgManager.Instance.Read().ServerPort;
 

@@ -17,21 +17,16 @@ using Xunit;
 /// <summary>Matches: the game in-process against a raw socket opponent on the same server.</summary>
 public class MatchTests : GameTestBase, IDisposable
 {
-    private readonly Tap log = new Tap();
+    private readonly ConsoleTap log = new ConsoleTap();
     private readonly List<Raw> raws = new List<Raw>();
     private GameServer server;
     private int port;
-
-    public MatchTests()
-    {
-        Console.SetOut(log);
-    }
 
     void IDisposable.Dispose()
     {
         foreach (Raw r in raws) r.Dispose();
         try { Dispose(); }
-        finally { Console.SetOut(log.Original); }
+        finally { log.Dispose(); }
     }
 
     // ---- the opponent: a plain socket speaking the protocol ----
@@ -77,30 +72,14 @@ public class MatchTests : GameTestBase, IDisposable
         public void Dispose() { socket.Close(); }
     }
 
-    /// <summary>Console lines (the server's "recv op/sub" log, the game's tips), kept to count.</summary>
-    private sealed class Tap : TextWriter
-    {
-        public readonly TextWriter Original = Console.Out;
-        private readonly StringBuilder text = new StringBuilder();
-        public override Encoding Encoding { get { return Encoding.UTF8; } }
-        public override void Write(char c) { lock (text) text.Append(c); }
-        public override void Write(string s) { lock (text) text.Append(s); }
-        public override void WriteLine(string s) { lock (text) text.Append(s).Append('\n'); }
-        public int Count(string start) { lock (text) return text.ToString().Split('\n').Count(l => l.StartsWith(start)); }
-    }
-
     // ---- the game's side ----
     private void StartAndLogin(bool forbidden = true, int gold = 20000)
     {
         AllMsgData settings = new AllMsgData();
         server = StartServer(new ServerOptions { StartGold = gold, Forbidden = forbidden }, settings);
         port = settings.ServerPort;
-        AddGameStart();
-        Assert.True(TickUntil(() => Find<HomePanel>() != null), "title not shown");
-        Find<HomePanel>().btnStart.onClick.Invoke();
-        Find<WZQLoginPanel>().inputAccount.text = "game";
-        Find<WZQLoginPanel>().btnLogin.onClick.Invoke();
-        Assert.True(TickUntil(() => Find<WZQHomePanel>()?.qQunTx.text.Length > 0), "lobby not reached");
+        BootToTitle();
+        Assert.True(Login("game"), "lobby not reached");
     }
 
     private Raw NewRaw(string name)

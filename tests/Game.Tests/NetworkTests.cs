@@ -81,20 +81,6 @@ public class NetworkTests : GameTestBase
         return false;
     }
 
-    private static void BootToTitle()
-    {
-        AddGameStart();
-        Assert.True(TickUntil(() => Find<HomePanel>() != null), "title not shown");
-        Find<HomePanel>().btnStart.onClick.Invoke();
-    }
-
-    private static bool Login(string name, double seconds = 10)
-    {
-        Find<WZQLoginPanel>().inputAccount.text = name;
-        Find<WZQLoginPanel>().btnLogin.onClick.Invoke();
-        return TickUntil(() => Find<WZQHomePanel>()?.qQunTx.text.Length > 0, seconds);
-    }
-
     [Fact]
     public void Login_EmptyNameStays_NameReachesLobbyWithServerQQ_SameNameIsSamePlayer()
     {
