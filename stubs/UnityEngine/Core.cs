@@ -38,7 +38,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void LogWarning(object message) { Console.WriteLine("[warning] " + message); }
         public static void LogError(object message) { Console.WriteLine("[error] " + message); }
     }
 
@@ -75,11 +74,6 @@ namespace UnityEngine
                     copy.AddComponent(c.GetType());
             }
             return copy as T;
-        }
-
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return Instantiate(original, null);
         }
 
         public static void Destroy(Object obj)
@@ -217,7 +211,7 @@ namespace UnityEngine
         public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal readonly List<Transform> children = new List<Transform>();
         private Transform mParent;
@@ -241,7 +235,6 @@ namespace UnityEngine
         }
 
         public Transform GetChild(int index) { return children[index]; }
-        public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
     }
 
     public class RectTransform : Transform { }
@@ -263,11 +256,6 @@ namespace UnityEngine
             FrameLoop.coroutines.Add(co);
             co.Step();
             return co;
-        }
-
-        public void StopAllCoroutines()
-        {
-            FrameLoop.coroutines.RemoveAll(co => co.owner == this);
         }
 
         // Unity finds these messages by name, whatever their access.

@@ -25,7 +25,6 @@ namespace UnityEngine
     public static class Screen
     {
         public static int height = 1080;
-        public static int width = 1920;
     }
 
     public class Camera : Behaviour
@@ -34,32 +33,28 @@ namespace UnityEngine
 
         /// <summary>Screen points map 1:1 to world units.</summary>
         public Vector3 ScreenToWorldPoint(Vector3 position) { return position; }
-
-        public static Camera main { get { return Object.FindObjectOfType<Camera>(); } }
     }
 
     /// <summary>The mouse, set by the host: a touch is a press on one frame and a release on the next.</summary>
     public static class Input
     {
         public static Vector3 mousePosition;
-        private static bool down, held, up;
+        private static bool down, up;
         private static readonly Queue<Vector3> touches = new Queue<Vector3>();
 
         public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
-        public static bool GetMouseButton(int button) { return button == 0 && held; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
 
         public static void Touch(Vector3 screenPos) { touches.Enqueue(screenPos); }
 
         internal static void NextFrame()
         {
-            if (down) { down = false; held = false; up = true; return; }
+            if (down) { down = false; up = true; return; }
             up = false;
             if (touches.Count > 0)
             {
                 mousePosition = touches.Dequeue();
                 down = true;
-                held = true;
             }
         }
     }
@@ -73,10 +68,9 @@ namespace UnityEngine
         public float volume = 1;
         public AudioClip clip;
         public bool loop;
-        public bool isPlaying { get; private set; }
 
-        public void Play() { isPlaying = clip != null; }
-        public void Stop() { isPlaying = false; }
+        public void Play() { }
+        public void Stop() { }
     }
 
     public class AsyncOperation
@@ -230,7 +224,6 @@ namespace UnityEngine.UI
 
     public class Selectable : Behaviour
     {
-        public bool interactable = true;
     }
 
     public class Button : Selectable
