@@ -27,9 +27,10 @@ public class AudioManager : MonoSingleton<AudioManager>
     //存储所有的声音资源
     private Dictionary<AudioType, AudioClip> audioClips;
     /// <summary>
-    /// Every clip is loaded from and released through this one bundle path.
+    /// Every clip is loaded from and released through this one bundle path. It is read when used,
+    /// as the engine's paths may not be read while the component is constructed.
     /// </summary>
-    private string abPath = Application.streamingAssetsPath + "/GameRes/music";
+    private string abPath { get { return Application.streamingAssetsPath + "/GameRes/music"; } }
     public void Init()
     {
 

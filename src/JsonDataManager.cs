@@ -26,19 +26,23 @@ public class JsonDataManager
             string perPath = Application.persistentDataPath + "/" + _filePerName;
             FileInfo file = new FileInfo(perPath);
 
-            // An existing file is never overwritten, and in that case OnFinish is not called.
-            // OnFinish is also skipped when the load fails.
+            // An existing file is never overwritten; OnFinish is called either way. It is skipped
+            // when the load fails, which is logged as an error.
             if (!file.Exists)
             {
                 using (StreamWriter sw = file.CreateText())
                 {
                     Debug.Log("开始写入新内容..." + perPath);
                     sw.Write(www.text);
-                    OnFinish();
                 }
             }          
+            OnFinish();
         }
-      
+        else
+        {
+            Debug.LogError("配置文件加载失败:" + strUrl + " " + www.error);
+        }
+        www.Dispose();
     }
     /// <summary>
     /// 读取 配置表数据

@@ -9,8 +9,8 @@ public class PathEditor
     public static string abStremingPath = Application.streamingAssetsPath + "/GameRes";
     public const string abConfigPath = "Assets/Editor/Resource/ABConfig.asset";
     /// <summary>
-    /// Replaces every "Assets" in the project path, not just the last folder.
+    /// Replaces only the last folder, Assets, of the project path.
     /// </summary>
-    public static string versionPath = Application.dataPath.Replace("Assets", "Version");
-    public static string hotfixPath = Application.dataPath.Replace("Assets", "Hot");
+    public static string versionPath = Application.dataPath.Remove(Application.dataPath.LastIndexOf("Assets")) + "Version";
+    public static string hotfixPath = Application.dataPath.Remove(Application.dataPath.LastIndexOf("Assets")) + "Hot";
 }

@@ -371,9 +371,11 @@ public class WZQFightWindow : Window
     private void OnGameOverCallBack(object value)
     {
         // The results panel is not shown at once. OnUpdate waits 4 seconds while
-        // WQZControl.SetDianBool is toggled.
+        // WQZControl.SetDianBool is toggled. The turn clocks stop with the match.
         chessDto = (WinChessDto)value;
         isGameOver = true;
+        isFight_1 = false;
+        isFight_2 = false;
         isSet = false;
 
         panel.gameOverTx.text = "游戏结束";

@@ -97,7 +97,7 @@ namespace UnityEngine
     }
 
     /// <summary>Reads file:// URLs and the Android jar:file://dataPath!/assets/name form from streamingAssetsPath.</summary>
-    public class WWW
+    public class WWW : IDisposable
     {
         public string text { get; private set; }
         public byte[] bytes { get; private set; }
@@ -122,6 +122,11 @@ namespace UnityEngine
                 error = "cannot read " + url;
             }
             isDone = true;
+        }
+
+        /// <summary>Nothing native is held: the read bytes are left to the collector.</summary>
+        public void Dispose()
+        {
         }
     }
 

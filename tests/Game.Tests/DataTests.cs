@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using Xunit;
@@ -24,6 +25,30 @@ public class DataTests : GameTestBase
 
         Assert.False(File.Exists(SettingsFile));
         Assert.Null(AllGameMsgManager.Instance.Read());
+    }
+
+    private static void Drain(IEnumerator routine)
+    {
+        while (routine.MoveNext()) { }
+    }
+
+    // Mended faults: an existing file gave no OnFinish, and a failed load was silent.
+    [Fact]
+    public void ConfigJsonData_KeepsExistingFileAndFinishes_FailedLoadLoggedNotFinished()
+    {
+        string rank = Path.Combine(SaveDir, RankManager.FileName);
+        File.WriteAllText(rank, "{}");
+        int finished = 0;
+
+        Drain(JsonDataManager.ConfigJsonData(RankManager.FileName, RankManager.FileName, () => finished++));
+        Assert.Equal("{}", File.ReadAllText(rank));
+        Assert.Equal(1, finished);
+
+        using ConsoleTap tap = new ConsoleTap();
+        Drain(JsonDataManager.ConfigJsonData("none.json", "none.json", () => finished++));
+        Assert.Equal(1, finished);
+        Assert.Equal(1, tap.Count("[error] 配置文件加载失败"));
+        Assert.False(File.Exists(Path.Combine(SaveDir, "none.json")));
     }
 
     [Fact]
