@@ -154,7 +154,7 @@ public class MatchTests : GameTestBase, IDisposable
         return (WinChessDto)raw.Fight(FightProtocol.ONEPLAYERLOSEGAMEID).Single();
     }
 
-    // ---- issue D ----
+    // ---- matching, rooms, placing stones, winning and losing ----
 
     [Fact]
     public void RankMatch_LoadsMatch_TouchesPlayToFive_WinShownAndPaidOnce_CloseBackToLobby()
@@ -332,7 +332,7 @@ public class MatchTests : GameTestBase, IDisposable
         Assert.Equal(gold - 2000, WQZUserCenter.Instance.GetUserData().goldOne);
     }
 
-    // ---- issue E ----
+    // ---- undo, draw, chat, surrender and the turn timeout ----
 
     [Fact]
     public void Undo_AskedByEitherSide_RefusedKeepsBoard_AcceptedTakesBackRequestersStone()
