@@ -19,15 +19,15 @@ public class WZQHomeWindow : Window
     private bool isUserCenterClick = true;
     private bool isShopClick = true;
 
-    private float is3sClickTime;
-    private bool is3sBool;
+    private float clickCoolTime;
+    private bool isClickCooling;
 
     private float qiziIntervalTime;
     private int qiziCount = 1;
 
     private bool isMatching;
 
-    private bool isPaiWei = true;
+    private bool isPaiHangBangClick = true;
 
     /// <summary>
     /// Compared by exact string with the server's version, so any difference triggers the update
@@ -87,22 +87,21 @@ public class WZQHomeWindow : Window
 
     private void OnVersionCallBack(object obj)
     {
-        AllVersionMsg twoDto = (AllVersionMsg)obj;
-        if (twoDto != null)
+        AllVersionMsg versionMsg = (AllVersionMsg)obj;
+        if (versionMsg != null)
         {
-            if (twoDto.version != null)
-                if (version != twoDto.version)
+            if (versionMsg.version != null)
+                if (version != versionMsg.version)
                     GameStartManager.DebugLog("有最新的版本请到您下载的地址如:taptap或者苹果商店,更新最新版本,不用卸载旧版本,如果最终更新失败时请卸载后去下载最新版本.");
             // qqQun is shown even when version is null.
-            homePanel.qQunTx.text = "游戏Q群:" + twoDto.qqQun;
+            homePanel.qQunTx.text = "游戏Q群:" + versionMsg.qqQun;
         }
     }
 
     private void SendGetVersion()
     {
-        // The version request is sent with raw codes, and its reply comes through
-        // onVersionCallBack.
-        MonoSingleton<NetMsgCenter>.Instance.SendMsg(0, 19, null);
+        // The reply comes through onVersionCallBack.
+        MonoSingleton<NetMsgCenter>.Instance.SendMsg(OpCode.ACCOUNT, AccountCode.VERSION_CREQ, null);
     }
 
     private void OnUserBookClick()
@@ -136,15 +135,14 @@ public class WZQHomeWindow : Window
 
     private void OnPaiHangBangClick()
     {
-        if (isPaiWei)
+        if (isPaiHangBangClick)
         {
             MonoSingleton<AudioManager>.Instance.PlayBtnClickAudio();
 
-            string str  = AllGameMsgManager.Instance.Read().DataMsg;
             HeartBeatManager.Instance.SetActive(true);
-            MonoSingleton<NetMsgCenter>.Instance.SendMsg(OpCode.USER, UserCode.INTO_GO_LD_CREQ, str);
-            isPaiWei = false;
-            is3sBool = true;
+            MonoSingleton<NetMsgCenter>.Instance.SendMsg(OpCode.USER, UserCode.INTO_GO_LD_CREQ, AllGameMsgManager.Instance.Read().DataMsg);
+            isPaiHangBangClick = false;
+            isClickCooling = true;
         }
     }
 
@@ -156,7 +154,7 @@ public class WZQHomeWindow : Window
             HeartBeatManager.Instance.SetActive(true);
             UIManagerTools.Instance.OpenGoldVideoPanel();
             isShopClick = false;
-            is3sBool = true;
+            isClickCooling = true;
         }
     }
 
@@ -167,7 +165,7 @@ public class WZQHomeWindow : Window
             MonoSingleton<AudioManager>.Instance.PlayBtnClickAudio();
             UIManagerTools.Instance.OpenUserCenterPanel();
             isUserCenterClick = false;
-            is3sBool = true;
+            isClickCooling = true;
         }
     }
 
@@ -193,7 +191,7 @@ public class WZQHomeWindow : Window
 
                 homePanel.matchObj.SetActive(true);
                 this.isMatching = true;
-                is3sBool = true;
+                isClickCooling = true;
             }
             else
             {
@@ -206,17 +204,17 @@ public class WZQHomeWindow : Window
     public override void OnUpdate()
     {
         base.OnUpdate();
-        if (is3sBool)
+        if (isClickCooling)
         {
-            is3sClickTime += Time.deltaTime;
-            if (is3sClickTime >= 1.2f)
+            clickCoolTime += Time.deltaTime;
+            if (clickCoolTime >= 1.2f)
             {
-                is3sClickTime = 0;
-                is3sBool = false;
+                clickCoolTime = 0;
+                isClickCooling = false;
                 this.isUserCenterClick = true;
                 this.isRankCanClick = true;
                 this.isShopClick = true;
-                this.isPaiWei = true;
+                this.isPaiHangBangClick = true;
             }
         }
 
