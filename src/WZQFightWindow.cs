@@ -19,7 +19,7 @@ public class WZQFightWindow : Window
 
     private bool showFight;
 
-    private float wdValue;
+    private float showFightTime;
 
     private UserListDataDto userListDataDto;
     private bool isBlack;
@@ -35,14 +35,14 @@ public class WZQFightWindow : Window
     private int fightDaoJiShi = 120;
     private WinChessDto chessDto;
     private bool isGameOver;
-    private float time1;
-    private float time2;
-    private bool isSet;
+    private float gameOverTime;
+    private float dianTime;
+    private bool isDianShow;
 
-    private float time3;
+    private float heartBeatTime;
 
-    private float time4;
-    private bool isTime4;
+    private float requestCoolTime;
+    private bool isRequestCooling;
     private bool isPingJuCon = true;
     private bool isHuiQiCon = true;
 
@@ -62,19 +62,19 @@ public class WZQFightWindow : Window
     /// </summary>
     private int downChessCount;
 
-    private float time5;
+    private float chatShowTime;
 
-    private float time6;
+    private float chatCoolTime;
 
     public override void OnAwake(params object[] parms)
     {
         base.OnAwake(parms);
 
         panel = MyGameObj.GetComponent<WZQFightPanel>();
-        msgChatMap = new List<string>();
+        msgChatList = new List<string>();
         isChating = true;
         showFight = false;
-        wdValue = 0;
+        showFightTime = 0;
         isWinClose = true;
 
         // The limits are reset on every open, so each match starts with 3 undos and 2 draw offers.
@@ -110,7 +110,7 @@ public class WZQFightWindow : Window
         AddButtonClickListener(panel.btn_Fight_HuiQi, OnHuiQiClick);
         AddButtonClickListener(panel.btn_Fight_QiuHe, OnPingJuClick);
         AddButtonClickListener(panel.btn_heqi_yes, OnHeQiYesClick);
-        AddButtonClickListener(panel.btn_heqi_no, OnHeQuNoClick);
+        AddButtonClickListener(panel.btn_heqi_no, OnHeQiNoClick);
         AddButtonClickListener(panel.btn_Fight_Set, OnSetClick);
         AddButtonClickListener(panel.btn_HuiQi_Yes, OnHuiQiPanelYesClick);
         AddButtonClickListener(panel.btn_HuiQi_no, OnHuiQiPanelNoClick);
@@ -118,7 +118,7 @@ public class WZQFightWindow : Window
     }
 
     private bool isChatLengQue;
-    List<string> msgChatMap;
+    List<string> msgChatList;
     private void OnSendChatMsg()
     {
         MonoSingleton<AudioManager>.Instance.PlayBtnClickAudio();
@@ -151,7 +151,7 @@ public class WZQFightWindow : Window
     {
         // Opponent messages are queued, and OnUpdate shows one per frame with the newest replacing
         // the older ones.
-        msgChatMap.Add(msg);
+        msgChatList.Add(msg);
     }
 
     private void OnHaveChatMsgCallBack(string obj)
@@ -174,8 +174,7 @@ public class WZQFightWindow : Window
     private void OnHuiQiResultCallBack(object value)
     {
         // 1 means the opponent accepted the undo, and any other value is a refusal.
-        int o = (int)value;
-        if (o == 1)
+        if ((int)value == 1)
         {
             //同意了悔棋请求。
             GameStartManager.DebugLog("对手同意了你的悔棋请求。");
@@ -260,7 +259,7 @@ public class WZQFightWindow : Window
         panel.heQiPanel.SetActive(false);
     }
 
-    private void OnHeQuNoClick()
+    private void OnHeQiNoClick()
     {
         MonoSingleton<AudioManager>.Instance.PlayBtnClickAudio();
 
@@ -273,15 +272,15 @@ public class WZQFightWindow : Window
     {
         MonoSingleton<AudioManager>.Instance.PlayBtnClickAudio();
 
-        // isPingJuCon and isHuiQiCon share one timer, isTime4, which re-enables both buttons 6
-        // seconds after either request.
+        // isPingJuCon and isHuiQiCon share one timer, isRequestCooling, which re-enables both
+        // buttons 6 seconds after either request.
         if (isPingJuCon)
         {
             if (heQiCount > 0)
             {
                 heQiCount--;
                 MonoSingleton<NetMsgCenter>.Instance.SendMsg(OpCode.FIFTH, FifthCode.HE_QI_C, null);
-                isTime4 = true;
+                isRequestCooling = true;
                 isPingJuCon = false;
             }
             else
@@ -317,7 +316,7 @@ public class WZQFightWindow : Window
                 {
                     huiQiCount--;
                     MonoSingleton<NetMsgCenter>.Instance.SendMsg(OpCode.FIFTH, FifthCode.HUI_QI_C, null);
-                    isTime4 = true;
+                    isRequestCooling = true;
                     isHuiQiCon = false;
                 }
                 else
@@ -363,7 +362,7 @@ public class WZQFightWindow : Window
         {
             MonoSingleton<NetMsgCenter>.Instance.SendMsg(OpCode.FIFTH, FifthCode.INTO_HOME_C, null);
             isWinClose = false;
-            GameSceneManager.Instance.LoadScene("WZQHomeScene");
+            GameSceneManager.Instance.LoadScene(MyWZQScene.WZQHomeScene);
             UIManagerTools.Instance.CloseWZQFightPanel();
         }
     }
@@ -376,7 +375,7 @@ public class WZQFightWindow : Window
         isGameOver = true;
         isFight_1 = false;
         isFight_2 = false;
-        isSet = false;
+        isDianShow = false;
 
         panel.gameOverTx.text = "游戏结束";
     }
@@ -466,7 +465,7 @@ public class WZQFightWindow : Window
         // The intro panel stays up for 3 seconds, then OnUpdate swaps in the board and starts the
         // game.
         showFight = true;
-        wdValue = 0;
+        showFightTime = 0;
     }
 
     /// <summary>
@@ -513,77 +512,77 @@ public class WZQFightWindow : Window
         base.OnUpdate();
         if (isChatLengQue)
         {
-            time6 += Time.deltaTime;
-            if (time6 >= 3)
+            chatCoolTime += Time.deltaTime;
+            if (chatCoolTime >= 3)
             {
-                time6 = 0;
+                chatCoolTime = 0;
                 isChatLengQue = false;
             }
         }
 
         if (isChating)
         {
-            if (msgChatMap.Count > 0)
+            if (msgChatList.Count > 0)
             {
                 panel.chatObj.SetActive(true);
-                panel.chatTx.text = "对手:" + msgChatMap[0];
-                msgChatMap.RemoveAt(0);
+                panel.chatTx.text = "对手:" + msgChatList[0];
+                msgChatList.RemoveAt(0);
             }
-            time5 += Time.deltaTime;
+            chatShowTime += Time.deltaTime;
             // The chat bubble is hidden every 20 seconds on a fixed cycle. A new message does not
             // restart the cycle.
-            if (time5 > 20)
+            if (chatShowTime > 20)
             {
-                time5 = 0;
+                chatShowTime = 0;
                 panel.chatTx.text = "";
                 panel.chatObj.SetActive(false);
             }
         }
         
 
-        if (isTime4)
+        if (isRequestCooling)
         {
-            time4 += Time.deltaTime;
-            if (time4 >= 6)
+            requestCoolTime += Time.deltaTime;
+            if (requestCoolTime >= 6)
             {
-                time4 = 0;
-                isTime4 = false;
+                requestCoolTime = 0;
+                isRequestCooling = false;
                 isPingJuCon = true;
                 isHuiQiCon = true;
             }
         }
 
         // Every 30 seconds the heartbeat is switched on again while the match screen is open.
-        time3 += Time.deltaTime;
-        if (time3 >= 30)
+        heartBeatTime += Time.deltaTime;
+        if (heartBeatTime >= 30)
         {
-            time3 = 0;
+            heartBeatTime = 0;
             HeartBeatManager.Instance.SetActive(true);
         }
         if (isGameOver)
         {
-            time1 += Time.deltaTime;
-            if (time1 >= 4)
+            gameOverTime += Time.deltaTime;
+            if (gameOverTime >= 4)
             {
-                time1 = 0;
+                gameOverTime = 0;
                 SetWinPanel();
                 isGameOver = false;
             }
-            time2 += Time.deltaTime;
+            dianTime += Time.deltaTime;
             // SetDianBool gets true and false in turn every 0.8 seconds until the results appear.
-            if (time2 >= 0.8)
+            if (dianTime >= 0.8)
             {
-                time2 = 0;
-                WQZControl.Instance.SetDianBool(isSet);
-                isSet = !isSet;
+                dianTime = 0;
+                WQZControl.Instance.SetDianBool(isDianShow);
+                isDianShow = !isDianShow;
             }
         }
         if (showFight)
         {
-            wdValue += Time.deltaTime;
-            if (wdValue >= 3)
+            showFightTime += Time.deltaTime;
+            if (showFightTime >= 3)
             {
-                wdValue = 0;
+                showFightTime = 0;
                 panel.uiFightPanel.SetActive(true);
                 panel.uiShowPanel.SetActive(false);
                 OnFight();
