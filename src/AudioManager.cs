@@ -45,14 +45,11 @@ public class AudioManager : MonoSingleton<AudioManager>
         AllMsgData msgData = AllGameMsgManager.Instance.Read();
         if (msgData != null)
         {
-            float value = msgData.BgValue;
             // Saved values are on a 0 to 100 scale. For example, a stored 75 becomes 0.75, the
             // range AudioSource.volume uses.
-            bgVolume = value / 100f;
-            float value1 = msgData.FbxValue;
-            fbxVolume = value1 / 100f;
-            float value2 = msgData.BtnValue;
-            btnVolume = value2 / 100f;
+            bgVolume = msgData.BgValue / 100f;
+            fbxVolume = msgData.FbxValue / 100f;
+            btnVolume = msgData.BtnValue / 100f;
             SetAudio(bgVolume, fbxVolume, btnVolume);
         }
     }

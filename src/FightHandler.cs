@@ -192,8 +192,7 @@ public class FightHandler : BaseHandler
     private void ServerSendCurrentUserID_msg(object value)
     {
         // The unboxing cast needs a boxed int; a long or a null payload throws.
-        int myID = (int)value;
-        WQZData.Instance.SetUserID(myID);
+        WQZData.Instance.SetUserID((int)value);
     }
     /// <summary>
     /// 谁是黑棋

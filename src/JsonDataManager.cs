@@ -13,10 +13,9 @@ public class JsonDataManager
     /// <param name="_filePerName"> 持久化路径</param>
     public static IEnumerator ConfigJsonData(string _fileStremingName, string _filePerName, System.Action OnFinish)
     {
-        string strUrl = null;
         // This jar:file URL reaches a file inside the Android APK, so this path only works on
         // Android builds.
-        strUrl = "jar:file://"+ Application.dataPath + "!/assets/"+ _fileStremingName;
+        string strUrl = "jar:file://"+ Application.dataPath + "!/assets/"+ _fileStremingName;
 
 
         WWW www = new WWW(strUrl);

@@ -18,14 +18,11 @@ public class SetWindow : Window
         data = AllGameMsgManager.Instance.Read();
         if (data != null)
         {
-            int bgValue = data.BgValue;
             // Stored volumes are whole numbers 0..100 and the sliders run 0..1, so 75 becomes
             // 0.75.
-            panel.bgSlider.value = bgValue / 100.0f;
-            int fbxValue = data.FbxValue;
-            panel.fbxSlider.value = fbxValue / 100.0f;
-            int btnValue = data.BtnValue;
-            panel.btnSlider.value = btnValue / 100.0f;
+            panel.bgSlider.value = data.BgValue / 100.0f;
+            panel.fbxSlider.value = data.FbxValue / 100.0f;
+            panel.btnSlider.value = data.BtnValue / 100.0f;
         }
     }
 
