@@ -45,8 +45,8 @@ public class UserCenterWindow : Window
     private void OnChangeYesClick()
     {
         MonoSingleton<AudioManager>.Instance.PlayBtnClickAudio();
-        string str = centerPanel.inputName.text;
-        if (str != "")
+        string newName = centerPanel.inputName.text;
+        if (newName != "")
         {
             // Renaming needs at least 100000 goldOne on the client copy. The server is only asked
             // after this check and the length check pass.
@@ -54,12 +54,12 @@ public class UserCenterWindow : Window
             {
                 // Names of up to 6 characters are accepted and 7 or more are rejected. An empty
                 // name is ignored without a message.
-                if (str.Length > 6)
+                if (newName.Length > 6)
                 {
                     GameStartManager.DebugLog("名字要少于6个字。");
                     return;
                 }
-                MonoSingleton<NetMsgCenter>.Instance.SendMsg(OpCode.ACCOUNT, AccountCode.UPDATE_NAME_CREQ, str);
+                MonoSingleton<NetMsgCenter>.Instance.SendMsg(OpCode.ACCOUNT, AccountCode.UPDATE_NAME_CREQ, newName);
             }
             else
                 GameStartManager.DebugLog("缺少金币,无法完成改名。");
