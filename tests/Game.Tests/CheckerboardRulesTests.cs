@@ -143,7 +143,7 @@ public class CheckerboardRulesTests : GameTestBase
         referee.AssertNothingReported();
     }
 
-    // Mended fault: seven in a line (six others) escaped the overline test, which wanted exactly five.
+    // Seven in a line (six others) is an overline too, not only exactly five others.
     [Theory, MemberData(nameof(Axes))]
     public void SevenInLine_FourBehindTwoAhead_RuleOn_IsBlackOverlineNotFive(int dx, int dy)
     {
@@ -152,7 +152,7 @@ public class CheckerboardRulesTests : GameTestBase
         Assert.Equal(W, referee.NextWinner());
     }
 
-    // Mended fault: with three on each side the five test, which wanted exactly four others, missed it.
+    // With three on each side the five test sees six others, not exactly four, and still wins.
     [Theory, MemberData(nameof(Axes))]
     public void SevenInLine_ThreeEachSide_RuleOff_CountsAsWin(int dx, int dy)
     {
@@ -201,7 +201,7 @@ public class CheckerboardRulesTests : GameTestBase
     [InlineData(-0.4f, 14.3f, 0, 14)] // just off the grid, still within a spacing
     [InlineData(-2f, 5f, -1, -1)]     // out of bounds
     [InlineData(16f, 3f, -1, -1)]
-    [InlineData(15f, 15f, -1, -1)]    // mended: in bounds, no point within a spacing (was (0,0))
+    [InlineData(15f, 15f, -1, -1)]    // in bounds, no point within a spacing
     public void ComputeDownChessPiecesPos_SnapsToNearestPoint_ElseNonGrid(float x, float y, int ex, int ey)
     {
         Assert.Equal(new Vector3(ex, ey, 0), Board.ComputeDownChessPiecesPos(new Vector3(x, y, 0)));

@@ -32,7 +32,7 @@ public class DataTests : GameTestBase
         while (routine.MoveNext()) { }
     }
 
-    // Mended faults: an existing file gave no OnFinish, and a failed load was silent.
+    // An existing file is kept and still finishes; a failed load is logged and does not finish.
     [Fact]
     public void ConfigJsonData_KeepsExistingFileAndFinishes_FailedLoadLoggedNotFinished()
     {
