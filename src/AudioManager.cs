@@ -160,7 +160,7 @@ public class AudioManager : MonoSingleton<AudioManager>
     /// <summary>
     /// All effects share fbxAudio, so a new effect cuts off one that is still playing.
     /// </summary>
-    public void PlayZhaShiFbx()
+    public void PlayZhanShiFbx()
     {
         if (audioClips.ContainsKey(AudioType.fbxZhanShi))
         {

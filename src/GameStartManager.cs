@@ -97,7 +97,7 @@ public class GameStartManager : MonoSingleton<GameStartManager>
     /// <summary>
     /// 进入游戏标题界面
     /// </summary>
-    public void StarGoGameHomePanel()
+    public void StartGoGameHomePanel()
     {
         Singleton<UIManagerTools>.Instance.OpenHomePanel();
     }

@@ -37,7 +37,7 @@ public class HotFixManager : Singleton<HotFixManager>
     public event Action<string> ItemError;
 
     public bool StartDownLoad;//正在下载
-    public float LoadSunSize;//需要下载的总大小 KB
+    public float LoadSumSize;//需要下载的总大小 KB
     public string CurVersion;//服务器版本
 
     private string hotFixUrl;
@@ -56,7 +56,7 @@ public class HotFixManager : Singleton<HotFixManager>
     IEnumerator CheckVersionIE(Action<bool> hotCallBack)
     {
         downLoadList.Clear();
-        LoadSunSize = 0;
+        LoadSumSize = 0;
         AllMsgData data = AllGameMsgManager.Instance.Read();
         hotFixUrl = data != null ? data.HotFixUrl : null;
         if (string.IsNullOrEmpty(hotFixUrl))
@@ -95,7 +95,7 @@ public class HotFixManager : Singleton<HotFixManager>
             if (local == null || local.Md5 != file.Md5 || !File.Exists(Application.persistentDataPath + "/" + file.Name))
             {
                 downLoadList.Add(file);
-                LoadSunSize += file.Size / 1024f;
+                LoadSumSize += file.Size / 1024f;
             }
         }
         hotCallBack(downLoadList.Count > 0);
@@ -142,10 +142,10 @@ public class HotFixManager : Singleton<HotFixManager>
     /// </summary>
     public float GetProgress()
     {
-        if (LoadSunSize <= 0)
+        if (LoadSumSize <= 0)
         {
             return 1;
         }
-        return loadedSize / LoadSunSize;
+        return loadedSize / LoadSumSize;
     }
 }

@@ -73,9 +73,9 @@ public class HotfixPanel : MonoSingleton<HotfixPanel>
             if (hot)
             {
                 hotShowObj.SetActive(true);
-                // LoadSunSize is divided by 1024 for display; the shown unit assumes it is counted
+                // LoadSumSize is divided by 1024 for display; the shown unit assumes it is counted
                 // in KB.
-                string disSize = string.Format("{0:F}/m。", Singleton<HotFixManager>.Instance.LoadSunSize / 1024f);
+                string disSize = string.Format("{0:F}/m。", Singleton<HotFixManager>.Instance.LoadSumSize / 1024f);
                 disTx.text = "当前版本" + Singleton<HotFixManager>.Instance.CurVersion + ",热更资源大小" + disSize;
                 if (btnDown != null)
                 {
@@ -107,7 +107,7 @@ public class HotfixPanel : MonoSingleton<HotfixPanel>
             if (Application.internetReachability == NetworkReachability.ReachableViaCarrierDataNetwork)
             {
                 hotPromptObj.SetActive(true);
-                hotPromptTx.text = "当前消耗的是手机流量下载,建议当手机连接Wifi时下载资源,当前版本" + Singleton<HotFixManager>.Instance.CurVersion + ",热更资源大小" + Singleton<HotFixManager>.Instance.LoadSunSize / 1024f + "/m";
+                hotPromptTx.text = "当前消耗的是手机流量下载,建议当手机连接Wifi时下载资源,当前版本" + Singleton<HotFixManager>.Instance.CurVersion + ",热更资源大小" + Singleton<HotFixManager>.Instance.LoadSumSize / 1024f + "/m";
                 if (btnPromptDown != null)
                 {
                     btnPromptDown.onClick.AddListener(OnbtnPromptDownClick);
@@ -119,13 +119,13 @@ public class HotfixPanel : MonoSingleton<HotfixPanel>
             }
             else
             {
-                StarDownLoad();
+                StartDownLoad();
             }
         }
         else
         {
             //直接下载
-            StarDownLoad();
+            StartDownLoad();
         }
     }
 
@@ -136,13 +136,13 @@ public class HotfixPanel : MonoSingleton<HotfixPanel>
     private void OnbtnPromptDownClick()
     {
         hotPromptObj.SetActive(false);
-        StarDownLoad();
+        StartDownLoad();
 
     }
     /// <summary>
     /// 开始下载资源
     /// </summary>
-    private void StarDownLoad()
+    private void StartDownLoad()
     {
         mSumTime = 0f;
         //开始进行热更下载
@@ -167,7 +167,7 @@ public class HotfixPanel : MonoSingleton<HotfixPanel>
     /// </summary>
     private void GoStart()
     {
-        MonoSingleton<GameStartManager>.Instance.StarGoGameHomePanel();
+        MonoSingleton<GameStartManager>.Instance.StartGoGameHomePanel();
     }
     private void ItemError(string obj)
     {
@@ -188,7 +188,7 @@ public class HotfixPanel : MonoSingleton<HotfixPanel>
         {
             if (hot)
             {
-                StarDownLoad();
+                StartDownLoad();
             }
             else
             {

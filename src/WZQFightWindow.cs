@@ -438,7 +438,7 @@ public class WZQFightWindow : Window
     {
         panel.uiBgPanel.SetActive(false);
         panel.uiShowPanel.SetActive(true);
-        MonoSingleton<AudioManager>.Instance.PlayZhaShiFbx();
+        MonoSingleton<AudioManager>.Instance.PlayZhanShiFbx();
         userListDataDto = (UserListDataDto)value;
         if (userListDataDto != null)
         {

@@ -29,7 +29,7 @@ public class HotFixTests : GameTestBase
     {
         HotfixPanel panel = BootToUpdatePrompt();
         Assert.Equal("1.0.11", hot.CurVersion);
-        Assert.Equal(30 / 1024f, hot.LoadSunSize, 6);
+        Assert.Equal(30 / 1024f, hot.LoadSumSize, 6);
         Assert.Contains("1.0.11", panel.disTx.text);
         Assert.Null(Find<HomePanel>());
 
