@@ -119,13 +119,13 @@ public class HotfixPanel : MonoSingleton<HotfixPanel>
             }
             else
             {
-                StartDownLoad();
+                StartDownLoadAB();
             }
         }
         else
         {
             //直接下载
-            StartDownLoad();
+            StartDownLoadAB();
         }
     }
 
@@ -136,13 +136,13 @@ public class HotfixPanel : MonoSingleton<HotfixPanel>
     private void OnbtnPromptDownClick()
     {
         hotPromptObj.SetActive(false);
-        StartDownLoad();
+        StartDownLoadAB();
 
     }
     /// <summary>
     /// 开始下载资源
     /// </summary>
-    private void StartDownLoad()
+    private void StartDownLoadAB()
     {
         mSumTime = 0f;
         //开始进行热更下载
@@ -188,7 +188,7 @@ public class HotfixPanel : MonoSingleton<HotfixPanel>
         {
             if (hot)
             {
-                StartDownLoad();
+                StartDownLoadAB();
             }
             else
             {
